@@ -4,13 +4,8 @@ using ICSharpCode.Core;
 using TORTAVIA.NetView.Module;
 using TORTAVIA.NetView.Module.Entity;
 using TORTAVIA.NetView.Module.Collection;
-using TORTAVIA.NetView.Module.Source;
-using TORTAVIA.NetView.Module.Event;
-using TORTAVIA.NetView.Module.Target;
-using TORTAVIA.NetView.Module.Action;
 using System.Windows.Forms;
 using ICSharpCode.SharpDevelop.Gui;
-using TORTAVIA.NetView.Module.Attributes;
 using TORTAVIA.NetView.Proxy;
 using TORTAVIA.NetView.RelatedAlarm.Configuration;
 using TORTAVIA.NetViewSC;
@@ -29,6 +24,8 @@ namespace AlarmPopUpConfig
             LoadPUPrincipal();
 
             RegisterResources();
+
+            LoadUnConfirmedAlarms();
 
             ModuleManager.Instance.Logouted += new EventHandler<EventArgs>(Instance_Logouted);
         }
@@ -129,6 +126,17 @@ namespace AlarmPopUpConfig
 
     }
 
+
+    /// <summary>
+    /// 主菜单：打开PU负责人配置视图
+    /// </summary>
+    class ShowPUPrincipalViewCommand : AbstractMenuCommand
+    {
+        public override void Run()
+        {
+            WorkbenchSingleton.Workbench.ShowView(new PUPrincipalViewContent());
+        }
+    }
 
     class ListViewNotEmptyEvaluator : IConditionEvaluator
     {

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 
-using TORTAVIA.NetView.UI;
 using ICSharpCode.Core;
 
 namespace AlarmPopUpConfig
