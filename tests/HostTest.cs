@@ -27,6 +27,7 @@ namespace AlarmPopUpConfig.Tests
             PropertyService.ConfigDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
             IPrincipal siteUser = HostForm.LoadSite(Path.Combine(Bin, "site.xml"));
             Host = new HostForm(user ?? siteUser);
+            Host.Show();
             Host.Login();
         }
 

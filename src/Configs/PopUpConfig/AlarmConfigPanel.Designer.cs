@@ -77,6 +77,7 @@ namespace AlarmPopUpConfig
             // 
             this.AllowPopup.HeaderText = "是否弹出窗口";
             this.AllowPopup.Name = "AllowPopup";
+            this.AllowPopup.ReadOnly = true;
             this.AllowPopup.Width = 85;
             // 
             // AllowAutoFade
