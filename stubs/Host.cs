@@ -140,6 +140,7 @@ namespace TORTAVIA.NetView.Host
 
         public void CloseView(TabPage page)
         {
+            page.Controls.Clear();   // 先移走视图：Mono 移除含焦点的最后一页时出错
             views.TabPages.Remove(page);
             ((AbstractViewContent)page.Tag).Dispose();
             page.Dispose();
@@ -152,19 +153,19 @@ namespace TORTAVIA.NetView.Host
             using (Form dialog = new Form { Text = "选项", Size = new Size(600, 450) })
             {
                 TabControl pages = new TabControl { Dock = DockStyle.Fill };
-                foreach (ISetting setting in settings)
-                {
-                    setting.InitControl();
-                    TabPage page = new TabPage(setting.Title);
-                    page.Controls.Add(setting.Control);
-                    pages.TabPages.Add(page);
-                }
                 FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 35 };
                 Button cancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel };
                 Button ok = new Button { Text = "确定", DialogResult = DialogResult.OK };
                 buttons.Controls.AddRange(new Control[] { cancel, ok });
                 dialog.Controls.Add(pages);
                 dialog.Controls.Add(buttons);
+                foreach (ISetting setting in settings)
+                {
+                    setting.InitControl();
+                    TabPage page = new TabPage(setting.Title);
+                    pages.TabPages.Add(page);
+                    page.Controls.Add(setting.Control);
+                }
                 dialog.AcceptButton = ok;
                 dialog.CancelButton = cancel;
                 if (dialog.ShowDialog(this) == DialogResult.OK)
