@@ -59,8 +59,9 @@ namespace ICSharpCode.Core
 
     public static class ResourceService
     {
-        private static readonly List<ResourceManager> strings = new List<ResourceManager>();
-        private static readonly List<ResourceManager> images = new List<ResourceManager>();
+        /// <summary>按资源名登记，重复登录时不再重复添加</summary>
+        private static readonly Dictionary<string, ResourceManager> strings = new Dictionary<string, ResourceManager>();
+        private static readonly Dictionary<string, ResourceManager> images = new Dictionary<string, ResourceManager>();
         private static string language = "zh-CN";
 
         public static event EventHandler LanguageChanged;
@@ -71,21 +72,27 @@ namespace ICSharpCode.Core
             set { language = value; if (LanguageChanged != null) LanguageChanged(null, EventArgs.Empty); }
         }
 
-        public static void RegisterStrings(string baseResourceName, Assembly assembly) { strings.Add(new ResourceManager(baseResourceName, assembly)); }
-        public static void RegisterImages(string baseResourceName, Assembly assembly) { images.Add(new ResourceManager(baseResourceName, assembly)); }
+        public static void RegisterStrings(string baseResourceName, Assembly assembly) { strings[baseResourceName] = new ResourceManager(baseResourceName, assembly); }
+        public static void RegisterImages(string baseResourceName, Assembly assembly) { images[baseResourceName] = new ResourceManager(baseResourceName, assembly); }
 
         /// <summary>找不到时返回键本身</summary>
         public static string GetString(string name)
         {
-            foreach (ResourceManager manager in strings)
-                if (manager.GetString(name) != null) return manager.GetString(name);
+            foreach (ResourceManager manager in strings.Values)
+            {
+                string value = manager.GetString(name);
+                if (value != null) return value;
+            }
             return name;
         }
 
         public static Bitmap GetBitmap(string name)
         {
-            foreach (ResourceManager manager in images)
-                if (manager.GetObject(name) is Bitmap) return (Bitmap)manager.GetObject(name);
+            foreach (ResourceManager manager in images.Values)
+            {
+                Bitmap bitmap = manager.GetObject(name) as Bitmap;
+                if (bitmap != null) return bitmap;
+            }
             throw new KeyNotFoundException("Bitmap resource not found: " + name);
         }
     }
