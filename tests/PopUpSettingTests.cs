@@ -19,9 +19,9 @@ namespace AlarmPopUpConfig.Tests
             grid = Field<DataGridView>(setting.Control, "dataGridView1");
         }
 
-        private void Click(int row)
+        private void Click(int row, int column = 1)
         {
-            Call(setting.Control, "dataGridView1_CellMouseClick", grid, new DataGridViewCellMouseEventArgs(1, row, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+            Call(setting.Control, "dataGridView1_CellMouseClick", grid, new DataGridViewCellMouseEventArgs(column, row, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
         }
 
         private object[] Popups()
@@ -56,6 +56,17 @@ namespace AlarmPopUpConfig.Tests
             Assert.Equal(new object[] { true, true, true, true }, Popups());
             Click(0);
             Assert.Equal(new object[] { false, false, false, false }, Popups());
+        }
+
+        [Fact]
+        public void CheckBoxes_LockOrUnlockTheCellsThatDependOnThem()
+        {
+            Click(1);
+            Assert.True(grid.Rows[1].Cells[2].ReadOnly);    // 不弹出：自动消失不可改
+            Click(1, 3);
+            Assert.False(grid.Rows[1].Cells[4].ReadOnly);   // 声音自动停止：停止时间可改
+            Click(0);
+            Assert.False(grid.Rows[1].Cells[2].ReadOnly);
         }
     }
 }

@@ -151,6 +151,7 @@ namespace AlarmPopUpConfig
                 if ( row == null ) break;
                 if ( row.Tag == null ) continue; //第一行
                 row.Cells[COL_DIALOG].Value = checkedFlag;
+                row.Cells[COL_AUTO].ReadOnly = !checkedFlag;
 
             }
         }
@@ -171,6 +172,8 @@ namespace AlarmPopUpConfig
             }
             bValue = !Convert.ToBoolean(GetCellValue(rowIndex, colIndex));
             SetCellValue(rowIndex, colIndex, bValue);
+            if ( colIndex == COL_DIALOG ) dataGridView1.Rows[rowIndex].Cells[COL_AUTO].ReadOnly = !bValue;
+            if ( colIndex == COL_SOUND ) dataGridView1.Rows[rowIndex].Cells[COL_TIME].ReadOnly = !bValue;
             dataGridView1.InvalidateRow(rowIndex); 
             dataGridView1.EndEdit();
 
