@@ -29,7 +29,7 @@ namespace AlarmPopUpConfig
 
         void AlarmConfigPanel_SizeChanged(object sender, EventArgs e)
         {
-            dataGridView1.Columns[0].Width = this.ClientSize.Width - dataGridView1.Columns[1].Width-6;
+            dataGridView1.Columns[COL_DESCRIPTION].Width = this.ClientSize.Width - dataGridView1.Columns[COL_DIALOG].Width-6;
             this.SizeChanged -= new EventHandler(AlarmConfigPanel_SizeChanged);
         }
         void ResourceService_LanguageChanged(object sender, EventArgs e)
@@ -42,12 +42,12 @@ namespace AlarmPopUpConfig
         }
         void InitTextLanguage()
         {
-            dataGridView1.Columns[0].HeaderText = ResourceService.GetString("TORTAVIA.NetView.Zxvnms.AlarmPopupConfig.Config1");
+            dataGridView1.Columns[COL_DESCRIPTION].HeaderText = ResourceService.GetString("TORTAVIA.NetView.Zxvnms.AlarmPopupConfig.Config1");
 
-            dataGridView1.Columns[1].HeaderText = ResourceService.GetString("TORTAVIA.NetView.Zxvnms.AlarmPopupConfig.Config2");
-            dataGridView1.Columns[2].HeaderText = ResourceService.GetString("TORTAVIA.NetView.Zxvnms.AlarmPopupConfig.Config3");
-            dataGridView1.Columns[3].HeaderText = ResourceService.GetString("TORTAVIA.NetView.Zxvnms.AlarmPopupConfig.Config4");
-            dataGridView1.Columns[4].HeaderText = ResourceService.GetString("TORTAVIA.NetView.Zxvnms.AlarmPopupConfig.Config5");
+            dataGridView1.Columns[COL_DIALOG].HeaderText = ResourceService.GetString("TORTAVIA.NetView.Zxvnms.AlarmPopupConfig.Config2");
+            dataGridView1.Columns[COL_AUTO].HeaderText = ResourceService.GetString("TORTAVIA.NetView.Zxvnms.AlarmPopupConfig.Config3");
+            dataGridView1.Columns[COL_SOUND].HeaderText = ResourceService.GetString("TORTAVIA.NetView.Zxvnms.AlarmPopupConfig.Config4");
+            dataGridView1.Columns[COL_TIME].HeaderText = ResourceService.GetString("TORTAVIA.NetView.Zxvnms.AlarmPopupConfig.Config5");
 
           
         }
@@ -136,10 +136,8 @@ namespace AlarmPopUpConfig
             if ( e.RowIndex < 0 || e.ColumnIndex < 0 ) return;
             if ( !dataGridView1.Columns[e.ColumnIndex].CellType.Equals(typeof(DataGridViewCheckBoxCell)) ) return;
             dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].Selected = true;
-            int iRow = e.RowIndex;
-            int iCol = e.ColumnIndex;
 
-            ProcessCheckedChange(iRow, iCol);
+            ProcessCheckedChange(e.RowIndex, e.ColumnIndex);
 
 
 
@@ -161,8 +159,8 @@ namespace AlarmPopUpConfig
             bool bValue;
             if ( rowIndex == 0 )//全选联动
             {
-                bValue = !Convert.ToBoolean(GetCellValue(0,1));
-                SetCellValue(0, 1, bValue);
+                bValue = !Convert.ToBoolean(GetCellValue(0, COL_DIALOG));
+                SetCellValue(0, COL_DIALOG, bValue);
 
                 DoLinkage(bValue);
 
