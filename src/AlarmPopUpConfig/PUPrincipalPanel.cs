@@ -182,16 +182,16 @@ namespace AlarmPopUpConfig
         /// <param name="tlvi"></param>
         private void FillListViewItem(TreeListViewItem tlvi, Office o)
         {
-            IDNameCollection<EncoderDevice> m_Collection = ModuleManagerHelper.GetItems<EncoderDevice>(o);
-            if (m_Collection.Count <= 0)
+            IDNameCollection<EncoderDevice> encoders = ModuleManagerHelper.GetItems<EncoderDevice>(o);
+            if (encoders.Count <= 0)
                 return;
 
             // 一级机房
             ICollection<Office> officeList1 = o.Items.GetItems<Office>();
             foreach (Office item in officeList1)
             {
-                IDNameCollection<EncoderDevice> m_Collection1 = ModuleManagerHelper.GetItems<EncoderDevice>(item);
-                if (m_Collection1.Count > 0)
+                IDNameCollection<EncoderDevice> officeEncoders = ModuleManagerHelper.GetItems<EncoderDevice>(item);
+                if (officeEncoders.Count > 0)
                 {
                     TreeListViewItem tlvi1 = tlvi.Items.Add(item.Name);
                     tlvi1.Tag = item;
@@ -314,8 +314,8 @@ namespace AlarmPopUpConfig
         /// <summary>
         /// 刷新某一项显示
         /// </summary>
-        /// <param name="lvi"></param>
-        /// <param name="ID"></param>
+        /// <param name="tlvi"></param>
+        /// <param name="id"></param>
         private void RefreshOneItem(TreeListViewItem tlvi, string id)
         {
             OnePUPrincipal one = PUPrincipalService.GetInstance(id);
